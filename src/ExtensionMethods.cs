@@ -70,7 +70,7 @@ public static class ExtensionMethods
 	/// <summary>
 	/// 3725 seconds gives "01:02:05".
 	/// </summary>
-	public static string  Tostring(int time){
+	public static string  Tostring(this int time){
 		string result=(time/3600).ToString("D2") + ":" + (time % 3600/60).ToString("D2") + ":" + (time % 60).ToString("D2");
 		return result;
 	}

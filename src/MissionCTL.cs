@@ -27,6 +27,7 @@ public enum EMission
 	CHALLENGES,    
 	USING_REVIVE,   
 	USING_BOOST,  
+	SCORE,
 }
 /// <summary>
 /// Holds the three active missions. PlayerPrefs keeps their slots in the mission array under

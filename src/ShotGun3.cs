@@ -60,7 +60,7 @@ public class ShotGun3 : MonoBehaviour {
 		if(isfire)
 			return;
 		
-		if(coll.tag=="enemy")
+		if(coll.tag=="Enemy")
 		{
 
 			GameController.instance.DestroyObject(coll.gameObject,3,1);

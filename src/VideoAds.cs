@@ -40,7 +40,7 @@ public class VideoAds : MonoBehaviour {
 		options.resultCallback = AdCallbackhandler;
 		
         // When no ad is ready, nothing is shown and no callback runs.
-        if (Advertisement.isReady())
+        if (Advertisement.IsReady())
         {
             Advertisement.Show(zone, options);
         }

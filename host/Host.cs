@@ -1,0 +1,119 @@
+// The start: plays Unity's part for the project's scripts. It registers the two scenes that Scenes
+// builds, loads scene 0 (the menu), runs the frames and takes typed commands:
+//   tap Type.Method [number]   call a public method of the active component, as its button does
+//   wait S                     run S seconds of frames
+//   show                       print what the screen shows and the saved coin balance
+//   quit
+using System;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Start
+{
+	public static class Host
+	{
+		public static void Main(string[] args)
+		{
+			Boot();
+			TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+			string line;
+			while (!Engine.quit && (line = input.ReadLine()) != null)
+			{
+				if (line.Trim() == "quit") break;
+				try { Command(line); }
+				catch (Exception e) { Console.WriteLine("Error: " + e.Message); }
+			}
+		}
+
+		/// <summary>A fresh start of the program: statics as at launch, scene 0 loaded.</summary>
+		public static void Boot()
+		{
+			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+			foreach (Type t in typeof(Host).Assembly.GetTypes())
+				if ((t.Namespace == null || t.Namespace == "UnityEngine.Advertisements") && !t.Name.Contains("<") && !t.IsGenericTypeDefinition)
+				{
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+						if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+					if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+				}
+			Engine.Reset();
+			Engine.RegisterScene(0, "Menu", Scenes.Menu);
+			Engine.RegisterScene(1, "GamePlay", Scenes.Game);
+			Engine.Load(0);
+		}
+
+		public static void Command(string line)
+		{
+			string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0) return;
+			switch (words[0])
+			{
+				case "tap":
+					Tap(words[1], words.Length > 2 ? words[2] : null);
+					break;
+				case "wait":
+					Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+					break;
+				case "show":
+					Console.Write(Show());
+					break;
+				default:
+					Console.WriteLine("Commands: tap Type.Method [number], wait S, show, quit");
+					break;
+			}
+		}
+
+		public static void Tap(string target, string number = null)
+		{
+			string[] parts = target.Split('.');
+			Component c = Find(parts[0]);
+			if (c == null) throw new ArgumentException("no active " + parts[0]);
+			MethodInfo m = c.GetType().GetMethod(parts[1], BindingFlags.Instance | BindingFlags.Public);
+			if (m == null) throw new ArgumentException("no method " + target);
+			object[] args = Array.ConvertAll(m.GetParameters(), p => p.HasDefaultValue ? p.DefaultValue : Convert.ChangeType(number, p.ParameterType, CultureInfo.InvariantCulture));
+			try { m.Invoke(c, args); }
+			catch (TargetInvocationException e) { Engine.Error(e.InnerException); }
+		}
+
+		/// <summary>The active component whose type has that name.</summary>
+		public static Component Find(string type)
+		{
+			foreach (GameObject go in Engine.Scene())
+				if (go.activeInHierarchy)
+					foreach (Component c in go.GetComponents<Component>())
+						if (c.GetType().Name == type) return c;
+			return null;
+		}
+
+		public static string Show()
+		{
+			StringBuilder s = new StringBuilder();
+			s.AppendLine("-- scene " + Application.loadedLevel + ", " + Time.time.ToString("0.0") + " s" + (Time.timeScale == 0 ? " (paused)" : ""));
+			foreach (GameObject go in Engine.Scene())
+			{
+				if (!go.activeInHierarchy) continue;
+				foreach (Component c in go.GetComponents<Component>())
+				{
+					string what = null;
+					if (c is Text && ((Text)c).text != "") what = "\"" + ((Text)c).text.Replace("\n", "\\n") + "\"";
+					else if (c is Image && ((Image)c).fillAmount < 1) what = "bar " + ((Image)c).fillAmount.ToString("0.00");
+					else if (c is Button) what = "button" + (((Button)c).interactable && ((Button)c).enabled ? "" : " (off)");
+					else if (c is UnityEngine.Animation && ((UnityEngine.Animation)c).played != null) what = "played " + ((UnityEngine.Animation)c).played;
+					else if (c is Animator && ((Animator)c).trigger != null) what = "trigger " + ((Animator)c).trigger;
+					if (what != null) s.AppendLine(Path(go) + ": " + what);
+				}
+			}
+			s.AppendLine("saved coins: " + Data.GetValue("coin").ToString("N0"));
+			return s.ToString();
+		}
+
+		public static string Path(GameObject go)
+		{
+			return go.transform.parent == null ? go.name : Path(go.transform.parent.gameObject) + "/" + go.name;
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class GameCenter : MonoBehaviour {
+	public string leaderBoardID = "highscore";
+
+	/// <summary>
+	/// Reports the saved high score, then opens the leaderboard.
+	/// </summary>
+	public void ShowLeaderBoard() {
+		Social.ReportScore(Data.GetValue("highscore"), leaderBoardID, success => Debug.Log("report score: " + success));
+		Social.ShowLeaderboardUI();
+	}
+}

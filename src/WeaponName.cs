@@ -1,0 +1,6 @@
+public enum WeaponName {
+	sword,
+	shotgun1,
+	shotgun2,
+	shotgun3,
+}
