@@ -1,13 +1,16 @@
 // The start: plays Unity's part for the project's scripts. It registers the two scenes that Scenes
 // builds, loads scene 0 (the menu), runs the frames and takes typed commands:
-//   tap Type.Method [number]   call a public method of the active component, as its button does
+//   tap Type.Method [number]   call a public method of the active component, as its button does,
+//                              then run a frame
 //   wait S                     run S seconds of frames
 //   show                       print what the screen shows and the saved coin balance
 //   quit
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
@@ -29,21 +32,29 @@ namespace Start
 			}
 		}
 
+		static Dictionary<FieldInfo, object> launch;
+
 		/// <summary>A fresh start of the program: statics as at launch, scene 0 loaded.</summary>
 		public static void Boot()
 		{
 			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-			foreach (Type t in typeof(Host).Assembly.GetTypes())
-				if ((t.Namespace == null || t.Namespace == "UnityEngine.Advertisements") && !t.Name.Contains("<") && !t.IsGenericTypeDefinition)
-				{
-					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-						if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-					if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
-				}
+			if (launch == null)
+			{
+				launch = new Dictionary<FieldInfo, object>();
+				foreach (Type t in typeof(Host).Assembly.GetTypes())
+					if ((t.Namespace == null || t.Namespace == "UnityEngine.Advertisements") && !t.IsGenericTypeDefinition)
+					{
+						RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+						foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+							if (!f.IsLiteral && !f.IsInitOnly) launch[f] = f.GetValue(null);
+					}
+			}
+			foreach (KeyValuePair<FieldInfo, object> f in launch) f.Key.SetValue(null, f.Value);
 			Engine.Reset();
 			Engine.RegisterScene(0, "Menu", Scenes.Menu);
 			Engine.RegisterScene(1, "GamePlay", Scenes.Game);
 			Engine.Load(0);
+			Engine.Frame();
 		}
 
 		public static void Command(string line)
@@ -77,6 +88,7 @@ namespace Start
 			object[] args = Array.ConvertAll(m.GetParameters(), p => p.HasDefaultValue ? p.DefaultValue : Convert.ChangeType(number, p.ParameterType, CultureInfo.InvariantCulture));
 			try { m.Invoke(c, args); }
 			catch (TargetInvocationException e) { Engine.Error(e.InnerException); }
+			Engine.Frame();
 		}
 
 		/// <summary>The active component whose type has that name.</summary>
