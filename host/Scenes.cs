@@ -276,19 +276,23 @@ namespace Start
 		public static void Game()
 		{
 			Sound();
+			// Layer 8 is the hero, 9 its attacks: they pass through each other.
 			Physics2D.IgnoreLayerCollision(8, 9);
+			Physics2D.IgnoreLayerCollision(9, 9);
 			GameController game = Add<GameController>("GameController");
 			game.speed = 6;
 
 			Player player = Add<Player>("Player");
 			player.tag = "Player";
 			player.gameObject.layer = 8;
+			player.transform.position = new Vector3(0, -2.5f, 0);
 			Box(player.gameObject, 1, 2, 1);
 			foreach (string hitbox in new[] { "sword", "firerange", "motor", "tank", "plane" })
 			{
 				GameObject go = Obj(hitbox, player.gameObject, false);
 				go.AddComponent<ColliderAttack>();
 				go.tag = "PlayerAttack";
+				go.layer = 9;
 				Box(go, 3, 3, 1.5f);
 				typeof(Player).GetField(hitbox == "sword" ? "swordAttack" : hitbox).SetValue(player, go);
 			}

@@ -148,7 +148,8 @@ public class Player : MonoBehaviour {
 			case WeaponName.sword:
 				swordAttack.SetActive(true);
 				CancelInvoke("EndAttack");
-				Invoke("EndAttack", 0.2f);
+				// The swing stays out long enough for ColliderAttack to report a combo.
+				Invoke("EndAttack", 0.35f);
 				SoundManager.instance.slash.PlayClip();
 				break;
 			case WeaponName.shotgun1:

@@ -74,6 +74,15 @@ public abstract class Play : IDisposable
 		Assert.Equal(1, Application.loadedLevel);
 	}
 
+	/// <summary>Puts a copy of a prefab ahead of the hero, as the stage spawner does.</summary>
+	protected static GameObject Spawn(GameObject prefab, float ahead, float y = -2.5f)
+	{
+		GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(Hero.transform.position.x + ahead, y, 0), Quaternion.identity);
+		GameController.instance.poolObjects.Add(go);
+		go.SetActive(true);
+		return go;
+	}
+
 	/// <summary>Plays as a person would: swings at what comes within reach, jumping for what is high.</summary>
 	protected static void Fight(float seconds, Func<bool> until = null)
 	{
