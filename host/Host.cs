@@ -1,7 +1,7 @@
 // The start: plays Unity's part for the project's scripts. It registers the two scenes that Scenes
 // builds, loads scene 0 (the menu), runs the frames and takes typed commands:
 //   tap Type.Method [number]   call a public method of the active component, as its button does,
-//                              then run a frame
+//                              then run a frame (two when it loads a scene)
 //   wait S                     run S seconds of frames
 //   show                       print what the screen shows and the saved coin balance
 //   quit
@@ -88,7 +88,10 @@ namespace Start
 			object[] args = Array.ConvertAll(m.GetParameters(), p => p.HasDefaultValue ? p.DefaultValue : Convert.ChangeType(number, p.ParameterType, CultureInfo.InvariantCulture));
 			try { m.Invoke(c, args); }
 			catch (TargetInvocationException e) { Engine.Error(e.InnerException); }
+			// A scene that the tap loads shows after its first frame.
+			int level = Application.loadedLevel;
 			Engine.Frame();
+			if (Application.loadedLevel != level) Engine.Frame();
 		}
 
 		/// <summary>The active component whose type has that name.</summary>

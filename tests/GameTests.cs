@@ -246,4 +246,155 @@ public class GameTests : Play
 		Wait(1.5f);
 		Assert.Equal(0, Hero.health);
 	}
+
+	void Die()
+	{
+		Spawn(Game.enemy[0], 2.5f);
+		WaitUntil(() => Hero.health == 0, 1);
+	}
+
+	[Fact]
+	public void DeathSlowsTheRunThenOffersARevive()
+	{
+		Set("coin", 500);
+		Restart();
+		StartRun();
+		Die();
+		Wait(2.5f);
+		Assert.Equal(0, Game.speed);
+		string screen = Show();
+		Assert.Contains("UI/Revive: played ReiveOpen", screen);
+		Assert.Contains("UI/Revive/Coin: \"500\"", screen);
+		Assert.Contains("UI/Revive/Cost: \"200\"", screen);
+		Tap("UIControler.Revive");
+		Assert.Equal(300, Coins);
+		Assert.Equal(10, Hero.health);
+		Assert.Equal(6, Game.speed);
+		Assert.Contains("UI/Revive: played Close_Revive", Show());
+		Die();
+		Wait(2.5f);
+		Assert.True(Open("GameOver"));
+	}
+
+	[Fact]
+	public void ReviveNeedsCoinsOrAVideo()
+	{
+		Set("index1", 19);
+		Restart();
+		StartRun();
+		Die();
+		Wait(2.5f);
+		Tap("UIControler.Revive");
+		Assert.True(Active("MoreCoinControl"));
+		Assert.Equal(0, Hero.health);
+		Tap("MoreCoinControl.No_btn");
+		Tap("UIControler.ReviceVideosAds");
+		Assert.Equal(10, Hero.health);
+		Assert.Equal(1, MissionCTL.Current.mission1.count);
+		Die();
+		Wait(2.5f);
+		Assert.True(Open("GameOver"));
+	}
+
+	[Fact]
+	public void GameOverSettlesTheRunOnce()
+	{
+		Set("dealpoollv", 10);
+		Set("index1", 3);
+		Restart();
+		StartRun();
+		Wait(1);
+		Game.coin = 50;
+		Die();
+		Wait(2.5f);
+		float score = Game.score;
+		Tap("UIControler.Skip");
+		Assert.Equal(55, Coins);
+		Assert.Equal((int)score, Data.GetValue("highscore"));
+		Assert.Equal((int)score, Data.GetValue("exp"));
+		Assert.Equal(1, MissionCTL.Current.mission1.count);
+		Assert.Contains("UI/GameOver/Coin: \"+55\"", Show());
+		UI.panelGameover.SetActive(false);
+		UI.panelGameover.SetActive(true);
+		Assert.Equal(55, Coins);
+		Tap("UIControler.Exit");
+		Wait(0.1f);
+		Assert.Equal(0, Application.loadedLevel);
+		Assert.Equal(1, PlayerPrefs.GetInt("count1"));
+	}
+
+	[Fact]
+	public void PauseStopsTimeAndResumeCountsDown()
+	{
+		StartRun();
+		Wait(71);
+		Tap("UIControler.PauseGame");
+		Assert.Equal(0, Time.timeScale);
+		Assert.True(Open("Pause"));
+		Assert.Contains("Interstitial ad", log.ToString());
+		Tap("UIControler.Sound");
+		Tap("UIControler.Music");
+		Assert.True(Open("SoundOff") && Open("MusicOff"));
+		Assert.False(SoundManager.instance.bg.isPlaying);
+		float x = Hero.transform.position.x;
+		Wait(1);
+		Assert.Equal(x, Hero.transform.position.x);
+		Tap("UIControler.Resume");
+		Wait(1);
+		Assert.Contains("UI/Resume: \"2\"", Show());
+		Wait(2);
+		Assert.Equal(1, Time.timeScale);
+		Tap("UIControler.PauseGame");
+		Assert.Single(log.ToString().Split("Interstitial ad").Skip(1));
+		Tap("UIControler.Exit");
+		Wait(0.1f);
+		Assert.Equal(0, Application.loadedLevel);
+		Assert.Equal(1, Time.timeScale);
+	}
+
+	[Fact]
+	public void ShareSavesAScreenshotAndPays100Once()
+	{
+		StartRun();
+		Die();
+		Wait(2.5f);
+		Tap("UIControler.Skip");
+		int coins = Coins;
+		Tap("ShareFB.ButtonShare");
+		string png = Directory.GetFiles(Application.persistentDataPath, "*.png").Single();
+		Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(png).Take(4).ToArray());
+		Assert.Contains("startActivity android.content.Intent [setAction(android.content.Intent.ACTION_SEND); putExtra(android.content.Intent.EXTRA_STREAM, android.net.Uri.parse(file://" + png + "))", log.ToString());
+		Assert.Contains("setType(image/jpeg)", log.ToString());
+		Assert.Equal(coins + 100, Coins);
+		Assert.Contains("GameOver/Share: button (off)", Show());
+	}
+
+	[Fact]
+	public void BoostsChangeTheRun()
+	{
+		Veteran("tutorial", "tutorial2", "tutorial3", "tutorial4", "tutorial5");
+		Set("coin", 1500);
+		Set("index1", 13);
+		Restart();
+		Tap("MainMenu.Play");
+		for (int i = 1; i <= 5; i++) Tap("Boost.Equip", i);
+		Tap("Boost.Play");
+		Wait(0.1f);
+		Assert.Equal(0, Coins);
+		Assert.Equal(20, Hero.healthMaximun);
+		Assert.Equal(8, Hero.bullets2);
+		Assert.True(Hero.isMotor);
+		Assert.True(UI.healbar.fillAmount < 1);
+		Wait(1);
+		Assert.Equal(1, UI.healbar.fillAmount);
+		Assert.Equal(4, MissionCTL.Current.mission1.count);
+		Spawn(Game.coinObj, 1);
+		Wait(0.2f);
+		Assert.Equal(2, Game.coin);
+		WaitUntil(() => !Hero.boostPower, 40);
+		Assert.True(Time.time > 30);
+		Assert.True(Hero.isMotor);
+		WaitUntil(() => !Hero.isMotor, 40);
+		Assert.True(Time.time > 60);
+	}
 }
