@@ -15,8 +15,7 @@ public class Boss : MonoBehaviour {
 	}
 
 	void OnDisable() {
-		if(healthbar != null)
-			healthbar.SetActive(false);
+		healthbar.SetActive(false);
 	}
 
 	void Update() {

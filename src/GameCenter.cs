@@ -7,7 +7,7 @@ public class GameCenter : MonoBehaviour {
 	/// Reports the saved high score, then opens the leaderboard.
 	/// </summary>
 	public void ShowLeaderBoard() {
-		Social.ReportScore(Data.GetValue("highscore"), leaderBoardID, success => Debug.Log("report score: " + success));
+		Social.ReportScore(Data.GetValue("highscore"), leaderBoardID, success => { });
 		Social.ShowLeaderboardUI();
 	}
 }
