@@ -65,7 +65,6 @@ namespace UnityEngine
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-		public static Vector3 down { get { return new Vector3(0, -1, 0); } }
 		public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
 		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
@@ -254,9 +253,7 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
-		public Vector2 point;
 		public float distance;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
 
@@ -264,6 +261,8 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		static readonly HashSet<long> ignored = new HashSet<long>();
+		static HashSet<long> overlaps = new HashSet<long>();
+		internal static void Reset() { overlaps.Clear(); }
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
 		{
 			long key = Math.Min(layer1, layer2) * 64L + Math.Max(layer1, layer2);
@@ -297,11 +296,11 @@ namespace UnityEngine
 					if (a.gameObject == b.gameObject || !(a.isTrigger || b.isTrigger) || !(handles[a.gameObject] || handles[b.gameObject])) continue;
 					if (ignored.Contains(Math.Min(a.gameObject.layer, b.gameObject.layer) * 64L + Math.Max(a.gameObject.layer, b.gameObject.layer))) continue;
 					if (min[i].x > max[j].x || min[j].x > max[i].x || min[i].y > max[j].y || min[j].y > max[i].y) continue;
-					long key = Engine.PairKey(a, b);
+					long key = ((long)Math.Min(a.id, b.id) << 32) | (uint)Math.Max(a.id, b.id);
 					now.Add(key);
-					if (!Engine.Overlaps.Contains(key)) enters.Add(new[] { a, b });
+					if (!overlaps.Contains(key)) enters.Add(new[] { a, b });
 				}
-			Engine.Overlaps = now;
+			overlaps = now;
 			foreach (Collider2D[] pair in enters)
 				for (int k = 0; k < 2; k++)
 				{
@@ -323,7 +322,7 @@ namespace UnityEngine
 				float near = 0, far = distance;
 				if (!Slab(origin.x, d.x, min.x, max.x, ref near, ref far) || !Slab(origin.y, d.y, min.y, max.y, ref near, ref far)) continue;
 				if (best.collider == null || near < best.distance)
-					best = new RaycastHit2D { collider = c, distance = near, point = new Vector2(origin.x + d.x * near, origin.y + d.y * near) };
+					best = new RaycastHit2D { collider = c, distance = near };
 			}
 			return best;
 		}
@@ -359,10 +358,7 @@ namespace UnityEngine
 	}
 
 	public class Sprite : Object { }
-	public class SpriteRenderer : Behaviour
-	{
-		public Sprite sprite;
-	}
+	public class SpriteRenderer : Behaviour { }
 
 	public class Camera : Behaviour
 	{
