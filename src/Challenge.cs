@@ -60,7 +60,7 @@ public class Challenge : MonoBehaviour
         {
             NewChallenges();
         }
-        else if (ts > 4320000 && tc < 12 * 3600)
+        else if (tc < ts)
         {
             NewChallenges();
         }
@@ -124,7 +124,7 @@ public class Challenge : MonoBehaviour
         {
             NewChallenges();
         }
-        else if (ts > 4320000 && tc < 12 * 3600)
+        else if (tc < ts)
         {
             NewChallenges();
         }

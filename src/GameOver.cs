@@ -20,14 +20,15 @@ public class GameOver : MonoBehaviour {
 		// Example: 50 coins at hero level 10 give 50 x 1.1 = 55, plus 1000 for a finished word.
 		int coin = (int)(controler.coin * (1 + Player.hero.GetBonusCoin())) + (completeChallenges ? 1000 : 0);
 		Data.AddValue("coin", coin);
-		if((int)controler.score > Data.GetValue("highscore")) {
-			Data.SetValue("highscore", (int)controler.score);
+		int score = (int)controler.score;
+		if(score > Data.GetValue("highscore")) {
+			Data.SetValue("highscore", score);
 			SoundManager.instance.hightScore.PlayClip();
 		}
-		Player.hero.AddScore((int)controler.score);
+		Player.hero.AddScore(score);
 		MissionCTL.Current.AddValue(EMission.PLAY, 1);
 		MissionCTL.Current.SaveMission();
-		txtScore.text = controler.score.ToString("N0");
+		txtScore.text = score.ToString("N0");
 		txtCoin.text = "+" + coin.ToString("N0");
 		txtHighScore.text = Data.GetValue("highscore").ToString("N0");
 	}

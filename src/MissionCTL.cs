@@ -274,6 +274,8 @@ public class MissionCTL : MonoBehaviour {
 			mission1.AddValue(type, n);
 			mission2.AddValue(type, n);
 			mission3.AddValue(type, n);
+			if(gameObject.activeInHierarchy)
+				ShowUI();
 	}
 	/// <summary>
 	/// The numbers are wrapped in a rich-text colour tag, so the Text component needs rich text

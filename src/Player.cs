@@ -61,6 +61,8 @@ public class Player : MonoBehaviour {
 		box.offset = new Vector2(sword.GetValueRange() / 2, box.offset.y);
 
 		// Boosts bought in the menu's Boost panel.
+		if(Boost.doublecoin)
+			MissionCTL.Current.AddValue(EMission.USING_BOOST, 1);
 		if(Boost.superpower) {
 			boostPower = true;
 			StartMode(firerange, hero.GetvaluePower(), true);
@@ -113,7 +115,19 @@ public class Player : MonoBehaviour {
 				timePower -= Time.deltaTime;
 			countPower = Mathf.CeilToInt(timePower);
 			// A boost's mode runs until GameController clears its flag, an item's for its seconds.
-			if(boosted ? !boostPower && !boostMotor : timePower <= 0)
+			if(boosted) {
+				if(isPower && !boostPower) {
+					firerange.SetActive(false);
+					isPower = false;
+				}
+				if(isMotor && !boostMotor) {
+					motor.SetActive(false);
+					isMotor = false;
+				}
+				if(!isPower && !isMotor)
+					EndMode();
+			}
+			else if(timePower <= 0)
 				EndMode();
 		}
 	}
@@ -281,14 +295,17 @@ public class Player : MonoBehaviour {
 
 	/// <summary>
 	/// A mode switches on its hitbox, named as ColliderAttack expects, so what it meets is crushed.
+	/// Boosts bought together run side by side; any other mode takes over from what runs.
 	/// </summary>
 	void StartMode(GameObject hitbox, int seconds, bool boost) {
-		if(mode != null)
-			mode.SetActive(false);
+		bool both = boost && boosted;
+		if(!both)
+			foreach(GameObject go in new[] { firerange, motor, tank, plane })
+				go.SetActive(false);
 		mode = hitbox;
 		boosted = boost;
-		isPower = hitbox == firerange;
-		isMotor = hitbox == motor;
+		isPower = hitbox == firerange || both && isPower;
+		isMotor = hitbox == motor || both && isMotor;
 		isTank = hitbox == tank;
 		isCopter = hitbox == plane;
 		fillPower = seconds;

@@ -307,11 +307,12 @@ public class GameTests : Play
 		Game.coin = 50;
 		Die();
 		Wait(2.5f);
-		float score = Game.score;
+		Game.score = 2362.6f;
 		Tap("UIControler.Skip");
 		Assert.Equal(55, Coins);
-		Assert.Equal((int)score, Data.GetValue("highscore"));
-		Assert.Equal((int)score, Data.GetValue("exp"));
+		Assert.Equal(2362, Data.GetValue("highscore"));
+		Assert.Equal(2362, Data.GetValue("exp"));
+		Assert.Contains("UI/GameOver/Score: \"2,362\"", Show());
 		Assert.Equal(1, MissionCTL.Current.mission1.count);
 		Assert.Contains("UI/GameOver/Coin: \"+55\"", Show());
 		UI.panelGameover.SetActive(false);
@@ -383,17 +384,18 @@ public class GameTests : Play
 		Assert.Equal(0, Coins);
 		Assert.Equal(20, Hero.healthMaximun);
 		Assert.Equal(8, Hero.bullets2);
-		Assert.True(Hero.isMotor);
+		Assert.True(Hero.isMotor && Hero.isPower && Hero.firerange.activeSelf);
 		Assert.True(UI.healbar.fillAmount < 1);
 		Wait(1);
 		Assert.Equal(1, UI.healbar.fillAmount);
-		Assert.Equal(4, MissionCTL.Current.mission1.count);
+		Assert.Equal(5, MissionCTL.Current.mission1.count);
 		Spawn(Game.coinObj, 1);
 		Wait(0.2f);
 		Assert.Equal(2, Game.coin);
 		WaitUntil(() => !Hero.boostPower, 40);
 		Assert.True(Time.time > 30);
-		Assert.True(Hero.isMotor);
+		Wait(0.1f);
+		Assert.True(Hero.isMotor && !Hero.isPower && !Hero.firerange.activeSelf);
 		WaitUntil(() => !Hero.isMotor, 40);
 		Assert.True(Time.time > 60);
 	}

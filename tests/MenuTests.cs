@@ -59,7 +59,8 @@ public class MenuTests : Play
 		Assert.Contains("Hero/Level: \"Level 15\"", screen);
 		Assert.Contains("CoinBonus: \"Coin: +15 %\"", screen);
 		Assert.Equal(2, PlayerPrefs.GetInt("dealpoolcopter"));
-		Assert.Equal(1, MissionCTL.Current.mission3.count);
+		Assert.Contains("Mission3/Text: \"Upgrade health <color=#ffaa00ff>1/2</color> times\"", screen);
+		Assert.Equal(1, PlayerPrefs.GetInt("count3"));
 
 		Set("coin", 100);
 		Wait(0.1f);

@@ -92,10 +92,15 @@ public class RuleTests : Play
 		Set("progress", word.Length);
 		Wait(0.1f);
 		Assert.Contains("Challenges/Info: \"Current challenge was closed!!\"", Show());
-		Set("starchallenges", ExtensionMethods.TimeCurrent() - 13 * 3600);
-		Restart();
-		Assert.Equal(0, Data.GetValue("progress"));
-		Assert.Equal(ExtensionMethods.TimeStarmission(), Data.GetValue("starchallenges"));
+		// Twelve hours ago, and the last afternoon of a (leap) year before this one.
+		foreach (int start in new[] { ExtensionMethods.TimeCurrent() - 13 * 3600, 366 * 86400 + 43200 })
+		{
+			Set("progress", 1);
+			Set("starchallenges", start);
+			Restart();
+			Assert.Equal(0, Data.GetValue("progress"));
+			Assert.Equal(ExtensionMethods.TimeStarmission(), Data.GetValue("starchallenges"));
+		}
 		Assert.Equal("01:02:05", 3725.Tostring());
 	}
 
