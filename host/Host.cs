@@ -1,9 +1,11 @@
 // The start: plays Unity's part for the project's scripts. It registers the two scenes that Scenes
 // builds, loads scene 0 (the menu), runs the frames and takes typed commands:
-//   tap Type.Method [number]   call a public method of the active component, as its button does,
-//                              then run a frame (two when it loads a scene)
+//   tap Type.Method [number]   press a shown, enabled and interactable button wired to that method
+//                              (none such: nothing is called), else call the public method of
+//                              the active component; then run a frame (two when it loads a scene)
 //   wait S                     run S seconds of frames
-//   show                       print what the screen shows and the saved coin balance
+//   show                       print what the screen shows, the canvases' open panels and switches,
+//                              and the saved coin balance
 //   quit
 using System;
 using System.Collections.Generic;
@@ -81,13 +83,32 @@ namespace Start
 		public static void Tap(string target, string number = null)
 		{
 			string[] parts = target.Split('.');
-			Component c = Find(parts[0]);
-			if (c == null) throw new ArgumentException("no active " + parts[0]);
-			MethodInfo m = c.GetType().GetMethod(parts[1], BindingFlags.Instance | BindingFlags.Public);
-			if (m == null) throw new ArgumentException("no method " + target);
-			object[] args = Array.ConvertAll(m.GetParameters(), p => p.HasDefaultValue ? p.DefaultValue : Convert.ChangeType(number, p.ParameterType, CultureInfo.InvariantCulture));
-			try { m.Invoke(c, args); }
-			catch (TargetInvocationException e) { Engine.Error(e.InnerException); }
+			// A method wired to buttons is called by pressing one that is shown, enabled and
+			// interactable; when none is, nothing is called.
+			Button press = null, off = null;
+			foreach (GameObject go in Engine.Scene())
+				foreach (Button b in go.GetComponents<Button>())
+					if (b.onClick.calls != null && Array.Exists(b.onClick.calls.GetInvocationList(), d => d.Target.GetType().Name == parts[0] && d.Method.Name == parts[1]))
+					{
+						if (go.activeInHierarchy && b.enabled && b.interactable) press = b;
+						else off = b;
+					}
+			if (press != null)
+			{
+				try { press.onClick.Invoke(); }
+				catch (Exception e) { Engine.Error(e); }
+			}
+			else if (off != null) Console.WriteLine(Path(off.gameObject) + ": button off, " + target + " not called");
+			else
+			{
+				Component c = Find(parts[0]);
+				if (c == null) throw new ArgumentException("no active " + parts[0]);
+				MethodInfo m = c.GetType().GetMethod(parts[1], BindingFlags.Instance | BindingFlags.Public);
+				if (m == null) throw new ArgumentException("no method " + target);
+				object[] args = Array.ConvertAll(m.GetParameters(), p => p.HasDefaultValue ? p.DefaultValue : Convert.ChangeType(number, p.ParameterType, CultureInfo.InvariantCulture));
+				try { m.Invoke(c, args); }
+				catch (TargetInvocationException e) { Engine.Error(e.InnerException); }
+			}
 			// A scene that the tap loads shows after its first frame.
 			int level = Application.loadedLevel;
 			Engine.Frame();
@@ -111,6 +132,8 @@ namespace Start
 			foreach (GameObject go in Engine.Scene())
 			{
 				if (!go.activeInHierarchy) continue;
+				string path = Path(go);
+				bool shown = false;
 				foreach (Component c in go.GetComponents<Component>())
 				{
 					string what = null;
@@ -119,8 +142,11 @@ namespace Start
 					else if (c is Button) what = "button" + (((Button)c).interactable && ((Button)c).enabled ? "" : " (off)");
 					else if (c is UnityEngine.Animation && ((UnityEngine.Animation)c).played != null) what = "played " + ((UnityEngine.Animation)c).played;
 					else if (c is Animator && ((Animator)c).trigger != null) what = "trigger " + ((Animator)c).trigger;
-					if (what != null) s.AppendLine(Path(go) + ": " + what);
+					if (what != null) s.AppendLine(path + ": " + what);
+					shown |= what != null;
 				}
+				// A panel or switch on a canvas that shows nothing else is named.
+				if (!shown && go.transform.childCount == 0 && (path.StartsWith("MainMenu/") || path.StartsWith("UI/"))) s.AppendLine(path);
 			}
 			s.AppendLine("saved coins: " + Data.GetValue("coin").ToString("N0"));
 			return s.ToString();

@@ -3,6 +3,7 @@
 // blank. Objects whose Awake others need come first.
 using System;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Start
@@ -96,11 +97,17 @@ namespace Start
 			return challenge;
 		}
 
-		static Item UpgradeItem(string name, GameObject parent, int[] price)
+		static Button Wired(Button button, UnityAction call)
+		{
+			button.onClick.AddListener(call);
+			return button;
+		}
+
+		static Item UpgradeItem(string name, GameObject parent, int[] price, UnityAction upgrade)
 		{
 			GameObject row = Obj(name, parent);
 			Item item = new Item { txtAmount = Label("Amount", row), txtPrice = Label("Price", row), img = Add<Image>("Level", row), price = price };
-			item.btnUpgrade = Add<Button>("Upgrade", row).gameObject;
+			item.btnUpgrade = Wired(Add<Button>("Upgrade", row), upgrade).gameObject;
 			item.btnMaxLevel = Add<Button>("Max", row).gameObject;
 			Label("Text", item.btnMaxLevel);
 			return item;
@@ -153,17 +160,17 @@ namespace Start
 			menu.turnOffNoti = Obj("NotiOff", menu.panelSetting);
 
 			menu.panelUpgrade = Panel<UnityEngine.Animation>("Upgrade", canvas);
-			menu.btnHero = Add<Button>("HeroTab", menu.panelUpgrade);
-			menu.btnWeapon = Add<Button>("WeaponTab", menu.panelUpgrade);
+			menu.btnHero = Wired(Add<Button>("HeroTab", menu.panelUpgrade), menu.HeroPanel);
+			menu.btnWeapon = Wired(Add<Button>("WeaponTab", menu.panelUpgrade), menu.WeaPonPanel);
 			CharacterUpgrade hero = Add<CharacterUpgrade>("Hero", menu.panelUpgrade);
 			menu.panelHero = hero.gameObject;
 			hero.menu = menu;
-			hero.health = UpgradeItem("Health", menu.panelHero, new[] { 1000, 2000, 3000, 4000, 5000, 6000 });
-			hero.combo = UpgradeItem("Combo", menu.panelHero, new[] { 500, 1000, 1500, 2000, 2500, 3000 });
-			hero.superpower = UpgradeItem("Superpower", menu.panelHero, new[] { 800, 1600, 2400, 3200, 4000, 4800 });
-			hero.motor = UpgradeItem("Motor", menu.panelHero, new[] { 1000, 2000, 3000, 4000, 5000, 6000 });
-			hero.tank = UpgradeItem("Tank", menu.panelHero, new[] { 1500, 3000, 4500, 6000, 7500, 9000 });
-			hero.copter = UpgradeItem("Copter", menu.panelHero, new[] { 2000, 4000, 6000, 8000, 10000, 12000 });
+			hero.health = UpgradeItem("Health", menu.panelHero, new[] { 1000, 2000, 3000, 4000, 5000, 6000 }, hero.UpgradeHealth);
+			hero.combo = UpgradeItem("Combo", menu.panelHero, new[] { 500, 1000, 1500, 2000, 2500, 3000 }, hero.UpgradeCombo);
+			hero.superpower = UpgradeItem("Superpower", menu.panelHero, new[] { 800, 1600, 2400, 3200, 4000, 4800 }, hero.UpgradePower);
+			hero.motor = UpgradeItem("Motor", menu.panelHero, new[] { 1000, 2000, 3000, 4000, 5000, 6000 }, hero.UpgradeMotor);
+			hero.tank = UpgradeItem("Tank", menu.panelHero, new[] { 1500, 3000, 4500, 6000, 7500, 9000 }, hero.UpgradeTank);
+			hero.copter = UpgradeItem("Copter", menu.panelHero, new[] { 2000, 4000, 6000, 8000, 10000, 12000 }, hero.UpgradeCopter);
 			hero.txtLevel = Label("Level", menu.panelHero);
 			hero.txtScore = Label("ScoreBonus", menu.panelHero);
 			hero.txtCoin = Label("CoinBonus", menu.panelHero);
@@ -178,14 +185,14 @@ namespace Start
 			weapon.txtinfo = Label("Info", weapon.unlock);
 			weapon.txtprice = Label("Price", weapon.unlock);
 			weapon.upgrade = Obj("Upgrades", menu.panelWeapon);
-			weapon.range = UpgradeItem("Range", weapon.upgrade, null);
-			weapon.flipsize = UpgradeItem("FlipSize", weapon.upgrade, null);
-			weapon.reload = UpgradeItem("Reload", weapon.upgrade, null);
+			weapon.range = UpgradeItem("Range", weapon.upgrade, null, weapon.UpgradeRange);
+			weapon.flipsize = UpgradeItem("FlipSize", weapon.upgrade, null, weapon.UpgradeFlipSize);
+			weapon.reload = UpgradeItem("Reload", weapon.upgrade, null, weapon.UpgradeReload);
 			weapon.img = Add<Image>("Image", menu.panelWeapon);
 			weapon.name = Label("Name", menu.panelWeapon);
-			weapon.btnUp = Add<Button>("Up", menu.panelWeapon);
+			weapon.btnUp = Wired(Add<Button>("Up", menu.panelWeapon), weapon.Up);
 			foreach (string tab in new[] { "SwordTab", "HandGunTab", "ShotGunTab", "HandRocketTab" }) Add<Button>(tab, menu.panelWeapon);
-			weapon.btnDown = Add<Button>("Down", menu.panelWeapon);
+			weapon.btnDown = Wired(Add<Button>("Down", menu.panelWeapon), weapon.Down);
 			Weapon(weapon.sword, "A sharp sword.", 0, new[] { 1.5f, 2, 2.5f, 3 }, new[] { 1f, 2, 3, 4 }, new[] { 0.5f, 0.4f, 0.35f, 0.3f });
 			Weapon(weapon.gun1, "Hand gun: hits the nearest enemy ahead.", 2000, new[] { 6f, 7, 8, 10 }, new[] { 10f, 15, 20, 25 }, new[] { 0.4f, 0.35f, 0.3f, 0.25f });
 			Weapon(weapon.gun2, "Shot gun: hits the nearest enemy ahead.", 4000, new[] { 5f, 6, 7, 8 }, new[] { 8f, 12, 16, 20 }, new[] { 0.6f, 0.5f, 0.4f, 0.3f });
@@ -199,7 +206,7 @@ namespace Start
 			menu.panelChallenges = menu.challenge.gameObject;
 			menu.panelOpenGif = Obj("OpenGif", canvas, false);
 			menu.panelExit = Panel<UnityEngine.Animation>("Exit", canvas);
-			menu.earCoin_btn = Add<Button>("EarnCoin", canvas, false).gameObject;
+			menu.earCoin_btn = Wired(Add<Button>("EarnCoin", canvas, false), menu.CallEarCoin).gameObject;
 			menu.confirmVideo = Obj("ConfirmVideo", canvas, false);
 			Rating rating = Add<Rating>("Rating", canvas, false);
 			Obj("Question", rating.gameObject);
@@ -340,9 +347,12 @@ namespace Start
 			ui.lockGun = new Sprite { name = "lock" };
 			ui.defaultWeapon = new Sprite { name = "default" };
 			ui.activeWeapon = new Sprite { name = "active" };
-			foreach (string w in new[] { "sword", "gun1", "gun2", "gun3" })
+			string[] weapons = { "sword", "gun1", "gun2", "gun3" };
+			UnityAction[] switches = { ui.SwitchWeaponSword, ui.SwitchWeaponGun1, ui.SwitchWeaponGun2, ui.SwitchWeaponGun3 };
+			for (int i = 0; i < weapons.Length; i++)
 			{
-				Button b = Add<Button>(w, canvas);
+				string w = weapons[i];
+				Button b = Wired(Add<Button>(w, canvas), switches[i]);
 				b.gameObject.AddComponent<Image>();
 				Add<Image>("Icon", b.gameObject);
 				typeof(UIControler).GetField(w).SetValue(ui, b);
@@ -351,7 +361,7 @@ namespace Start
 			ui.bullets2 = Label("Bullets", ui.gun2.gameObject);
 			ui.bullets3 = Label("Bullets", ui.gun3.gameObject);
 			ui.attack = Add<Image>("Attack", canvas);
-			ui.attack.gameObject.AddComponent<Button>();
+			Wired(ui.attack.gameObject.AddComponent<Button>(), ui.PlayerAttack);
 			game.attackbtn = ui.attack.gameObject;
 			Obj("Icon", game.attackbtn);
 			Obj("Reload", game.attackbtn);
@@ -379,7 +389,7 @@ namespace Start
 			ui.panelRevive = Panel<UnityEngine.Animation>("Revive", canvas);
 			ui.coinRevive = Label("Coin", ui.panelRevive);
 			ui.costRevive = Label("Cost", ui.panelRevive);
-			ui.btnRevive = Add<Button>("Revive", ui.panelRevive);
+			ui.btnRevive = Wired(Add<Button>("Revive", ui.panelRevive), ui.Revive);
 			ui.panelNextStage = Panel<Animator>("NextStage", canvas);
 			ui.panelbossfight = Panel<Animator>("BossFight", canvas, false);
 			ui.panelMoreCoin = Panel<MoreCoinControl>("MoreCoin", canvas, false);
@@ -401,7 +411,7 @@ namespace Start
 			over.txtHighScore = Label("HighScore", ui.panelGameover);
 			Add<Button>("Menu", ui.panelGameover);
 			ShareFB share = ui.panelGameover.AddComponent<ShareFB>();
-			share.sharebtn = Add<Button>("Share", ui.panelGameover);
+			share.sharebtn = Wired(Add<Button>("Share", ui.panelGameover), share.ButtonShare);
 
 			// Prefabs: what the stage spawns, matched by name in GameController.DestroyObject.
 			game.onewayPlatform = Prefab("Platform1", "Platform");

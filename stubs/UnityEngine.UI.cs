@@ -1,5 +1,19 @@
 // Stand-in for Unity's UI components (UnityEngine.UI): Text, Image and Button keep their values for the
-// host to show. Plain code written for this project, not Unity's.
+// host to show; a Button's onClick calls what is wired to it, as UnityEngine.Events does. Plain code
+// written for this project, not Unity's.
+using UnityEngine.Events;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+	public class UnityEvent
+	{
+		internal UnityAction calls;
+		public void AddListener(UnityAction call) { calls += call; }
+		public void Invoke() { if (calls != null) calls(); }
+	}
+}
+
 namespace UnityEngine.UI
 {
 	public class Graphic : Behaviour
@@ -18,5 +32,7 @@ namespace UnityEngine.UI
 	public class Button : Behaviour
 	{
 		public bool interactable = true;
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
+		public class ButtonClickedEvent : UnityEvent { }
 	}
 }

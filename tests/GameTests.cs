@@ -103,10 +103,13 @@ public class GameTests : Play
 		Assert.Contains("UI/gun1/Bullets: \"10\"", Show());
 		Tap("UIControler.SwitchWeaponGun1");
 		Assert.Equal(WeaponName.shotgun1, Hero.weapon);
+		Wait(Player.gun1.GetValueReload());
 		GameObject near = Spawn(Game.enemy[0], 4), far = Spawn(Game.enemy[0], 5.5f), out_ = Spawn(Game.enemy[0], 9);
 		Tap("UIControler.PlayerAttack");
 		Assert.False(near.activeSelf);
 		Assert.True(far.activeSelf && out_.activeSelf);
+		Assert.Equal(9, Hero.bullets1);
+		Tap("UIControler.PlayerAttack");
 		Assert.Equal(9, Hero.bullets1);
 		Assert.Equal(1, MissionCTL.Current.mission2.count);
 	}
@@ -119,11 +122,13 @@ public class GameTests : Play
 		Tap("UIControler.PlayerAttack");
 		Assert.Equal(3, Hero.bullets3);
 		Tap("UIControler.SwitchWeaponGun3");
+		Wait(Player.gun3.GetValueReload());
 		GameObject enemy = Spawn(Game.enemy[3], 7);
 		Tap("UIControler.PlayerAttack");
 		Assert.True(Engine.Scene().Exists(g => g.GetComponent<ShotGun3>() != null));
 		Wait(0.5f);
 		Assert.False(enemy.activeSelf);
+		Wait(0.5f);
 		Tap("UIControler.PlayerAttack");
 		Wait(1);
 		Tap("UIControler.PlayerAttack");
@@ -157,16 +162,16 @@ public class GameTests : Play
 		Spawn(Game.itemHealth, 1.5f);
 		Tap("UIControler.PlayerAttack");
 		Assert.Equal(20, Hero.health);
-		Wait(0.4f);
+		Wait(Player.sword.GetValueReload());
 		Spawn(Game.itemCoin, 1.5f);
 		Tap("UIControler.PlayerAttack");
-		Wait(0.4f);
+		Wait(Player.sword.GetValueReload());
 		Assert.Equal(10, Game.coin);
 		Assert.Equal(10, MissionCTL.Current.mission1.count);
 		Spawn(Game.itemCombo, 1.5f);
 		Tap("UIControler.PlayerAttack");
 		Assert.Contains("UI/ScoreCombo/Text: \"X", Show());
-		Wait(0.4f);
+		Wait(Player.sword.GetValueReload());
 		Spawn(Game.itemPower, 1.5f);
 		Tap("UIControler.PlayerAttack");
 		Assert.True(Hero.isPower);
@@ -187,7 +192,7 @@ public class GameTests : Play
 		Assert.Equal(1, Data.GetValue("progress"));
 		Assert.Contains("Message/Text: \"<color=#ffaa00ff>" + word[0] + "</color>" + word.Substring(1) + "\"", Show());
 		Set("progress", word.Length - 1);
-		Wait(0.4f);
+		Wait(Player.sword.GetValueReload());
 		Spawn(Game.itemCharacters, 1.5f);
 		Tap("UIControler.PlayerAttack");
 		Assert.True(Game.gameover.completeChallenges);

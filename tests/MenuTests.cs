@@ -207,7 +207,11 @@ public class MenuTests : Play
 		Assert.True(PushNoti.isOffNoti);
 		Assert.False(SoundManager.instance.bg.isPlaying);
 		Tap("MainMenu.Setting");
-		Assert.False(Active("MainMenu") && Engine.Scene().Exists(g => g.name == "SoundOn" && g.activeSelf));
+		string screen = Show();
+		Assert.Contains("MainMenu/Setting/SoundOff\n", screen);
+		Assert.Contains("MainMenu/Setting/MusicOff\n", screen);
+		Assert.Contains("MainMenu/Setting/NotiOff\n", screen);
+		Assert.DoesNotContain("MainMenu/Setting/SoundOn", screen);
 		Tap("MainMenu.Music");
 		Assert.True(SoundManager.instance.bg.isPlaying);
 		Assert.Equal("MenuMusic", SoundManager.instance.bg.name);
