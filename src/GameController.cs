@@ -284,7 +284,7 @@ public class GameController : MonoBehaviour
 	}
 
 	public void ReSume() {
-		foreach(GameObject go in poolObjects) {
+		foreach(GameObject go in poolObjects.ToArray()) {
 			if(go.activeSelf && go.tag == "Enemy")
 				go.SetActive(false);
 		}

@@ -264,6 +264,7 @@ public class GameTests : Play
 		Set("coin", 500);
 		Restart();
 		StartRun();
+		GameObject chain = Spawn(Game.enemy[7], 12);
 		Die();
 		Wait(2.5f);
 		Assert.Equal(0, Game.speed);
@@ -275,6 +276,7 @@ public class GameTests : Play
 		Assert.Equal(300, Coins);
 		Assert.Equal(10, Hero.health);
 		Assert.Equal(6, Game.speed);
+		Assert.DoesNotContain(chain, Game.poolObjects);
 		Assert.Contains("UI/Revive: played Close_Revive", Show());
 		Die();
 		Wait(2.5f);
