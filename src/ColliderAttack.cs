@@ -33,6 +33,7 @@ public class ColliderAttack : MonoBehaviour
                 {
                     GameController.instance.DestroyObject(coll.gameObject, 5, combo + 1);
                     combo++;
+                    time = 0;
                 }
                 else if (this.gameObject.name == "motor")
                 {

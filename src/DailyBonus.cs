@@ -12,7 +12,7 @@ public class DailyBonus : MonoBehaviour {
 		int value = coins[Mathf.Min(PlayerPrefs.GetInt("dailyday"), coins.Length - 1)];
 		Data.AddValue("coin", value);
 		menu.CoinEff(value, new Vector3(0, 0, 0));
-		PlayerPrefs.SetString("getDay", System.DateTime.Now.ToString());
+		PlayerPrefs.SetString("getDay", System.DateTime.Now.ToString("o"));
 		Data.AddValue("dailyday", 1);
 		SoundManager.instance.button.PlayClip();
 		gameObject.SetActive(false);

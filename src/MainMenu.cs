@@ -67,9 +67,12 @@ public class MainMenu : MonoBehaviour
             // rule applies.
             if (bonusStatus != 1)
             {             
-                // Parse throws if the stored "getDay" string does not match the current culture's
-                // date format.
-                checkday = currentTime.Subtract(System.DateTime.Parse(PlayerPrefs.GetString("getDay")));
+                // "getDay" is saved in the round-trip format, which reads the same in every culture;
+                // a time saved in the culture's own format before that is read as it was.
+                System.DateTime day;
+                if (!System.DateTime.TryParseExact(PlayerPrefs.GetString("getDay"), "o", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.RoundtripKind, out day))
+                    day = System.DateTime.Parse(PlayerPrefs.GetString("getDay"));
+                checkday = currentTime.Subtract(day);
                 Debug.Log("get daily bonus time:" + checkday.TotalHours + " h");
                 // Hours since the last claim, e.g. claimed at 09:00 yesterday and now 10:00 gives
                 // 25 hours, which opens the bonus.

@@ -150,6 +150,14 @@ public class GameTests : Play
 		Assert.Contains("UI/EffScore/Text: \"204\"", screen);
 		Assert.Contains("UI/KillCombo/Text: \"Double kill\"", screen);
 		Assert.Equal(2, MissionCTL.Current.mission2.count);
+		// The power mode's fire counts kills a few frames apart as one combo.
+		Wait(Player.sword.GetValueReload());
+		Spawn(Game.itemPower, 1.5f);
+		Tap("UIControler.PlayerAttack");
+		Wait(0.5f);
+		for (int i = 4; i <= 6; i++) Spawn(Game.enemy[0], i);
+		Wait(1);
+		Assert.Contains("UI/KillCombo/Text: \"Tripple kill\"", Show());
 	}
 
 	[Fact]

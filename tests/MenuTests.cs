@@ -29,12 +29,16 @@ public class MenuTests : Play
 		Tap("UIControler.Exit");
 		Wait(0.1f);
 		Assert.True(Active("DailyBonus"));
+		// Claimed in another culture than the next start's: the menu still loads the progress.
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 		Tap("DailyBonus.Claim");
+		System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 		Assert.Equal(100, Coins);
 		Assert.Equal(1, PlayerPrefs.GetInt("dailyday"));
 		Assert.False(Active("DailyBonus"));
 
 		Restart();
+		Assert.Contains("Hero/Level: \"Level 1\"", Show());
 		Assert.False(Active("DailyBonus"));
 		PlayerPrefs.SetString("getDay", DateTime.Now.AddHours(-25).ToString());
 		Restart();
