@@ -39,10 +39,14 @@ public class VideoAds : MonoBehaviour {
 		var options = new ShowOptions();
 		options.resultCallback = AdCallbackhandler;
 		
-        // When no ad is ready, nothing is shown and no callback runs.
+        // When no ad is ready, nothing is shown and the ad counts as failed.
         if (Advertisement.IsReady())
         {
             Advertisement.Show(zone, options);
+        }
+        else
+        {
+            AdCallbackhandler(ShowResult.Failed);
         }
     }
 	/// <summary>
@@ -78,6 +82,7 @@ public class VideoAds : MonoBehaviour {
         switch (result)
         {
             case ShowResult.Failed:
+                isCallEarnCoin = false;isCallBonus = false;isCallRevive = false;
                 Debug.Log("I swear this has never happened to me before");
                 break;
             
@@ -86,8 +91,7 @@ public class VideoAds : MonoBehaviour {
                 break;
             
 			case ShowResult.Skipped:
-                // Skipping clears every flag, so no reward is paid. A failed ad leaves the flags
-                // unchanged.
+                // Skipping clears every flag, as failing does, so no reward is paid.
                 isCallEarnCoin = false;isCallBonus = false;isCallRevive = false;             
                 Debug.Log("Ad skipped. Son, I am dissapointed in you");
                 break;

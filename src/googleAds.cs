@@ -25,6 +25,9 @@ public class googleAds : MonoBehaviour
     }
 	void CreateInter()
 	{
+		// The ad before is shown or failed to load, so it is destroyed to release its resources.
+		if (interstitial != null)
+			interstitial.Destroy();
 		interstitial 	 = new InterstitialAd ("YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
 		AdRequest request = new AdRequest.Builder().Build();
 		interstitial.LoadAd(request);
@@ -46,6 +49,11 @@ public class googleAds : MonoBehaviour
 			if (interstitial.IsLoaded()) {
 				interstitial.Show ();
 				// An interstitial is shown only once, so the next one starts loading right away.
+				CreateInter ();
+			}
+			else
+			{
+				// A request that failed to load is made again, for the next call to show.
 				CreateInter ();
 			}
         }

@@ -1,6 +1,7 @@
 // Stand-ins for the ad SDKs, which are not here: Unity Ads (UnityEngine.Advertisements) and Google
 // Mobile Ads (GoogleMobileAds.Api). No ad is fetched: a video plays to its end at once, and a test may
-// ask for it to be skipped; an interstitial loads, and showing it prints a line.
+// ask for it to be skipped or to fail, or for none to be ready; an interstitial loads, unless a test
+// asks for the request to fail, and showing it prints a line.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -14,8 +15,9 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		static bool ready;
-		/// <summary>How the next video ends; a test may set Skipped.</summary>
+		/// <summary>Whether a video is ready; a test may clear it.</summary>
+		public static bool ready;
+		/// <summary>How the next video ends; a test may set Skipped or Failed.</summary>
 		public static ShowResult nextResult = ShowResult.Finished;
 		public static void Initialize(string gameId, bool testMode) { ready = true; }
 		public static bool IsReady() { return ready; }
@@ -41,11 +43,14 @@ namespace GoogleMobileAds.Api
 
 	public class InterstitialAd
 	{
+		/// <summary>A test may set it, so the next request fails to load.</summary>
+		public static bool noFill;
 		readonly string unitId;
 		bool loaded;
 		public InterstitialAd(string unitId) { this.unitId = unitId; }
-		public void LoadAd(AdRequest request) { loaded = true; }
+		public void LoadAd(AdRequest request) { loaded = !noFill; noFill = false; }
 		public bool IsLoaded() { return loaded; }
+		public void Destroy() { loaded = false; }
 		public void Show()
 		{
 			UnityEngine.Debug.Log("Interstitial ad " + unitId);

@@ -296,6 +296,11 @@ public class GameTests : Play
 	{
 		Set("index1", 19);
 		Restart();
+		// A video asked for when none is ready leaves no reward behind for the revive video.
+		UnityEngine.Advertisements.Advertisement.ready = false;
+		Tap("MainMenu.CallEarCoin");
+		Tap("MainMenu.ShowVideo");
+		UnityEngine.Advertisements.Advertisement.ready = true;
 		StartRun();
 		Die();
 		Wait(2.5f);
@@ -366,6 +371,19 @@ public class GameTests : Play
 		Wait(0.1f);
 		Assert.Equal(0, Application.loadedLevel);
 		Assert.Equal(1, Time.timeScale);
+
+		// An interstitial that failed to load is asked for again, and shows at a later pause.
+		GoogleMobileAds.Api.InterstitialAd.noFill = true;
+		Restart();
+		StartRun();
+		for (int i = 0; i < 2; i++)
+		{
+			Wait(71);
+			Tap("UIControler.PauseGame");
+			Tap("UIControler.Resume");
+			Wait(3);
+		}
+		Assert.Equal(2, log.ToString().Split("Interstitial ad").Length - 1);
 	}
 
 	[Fact]

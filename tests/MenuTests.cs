@@ -168,6 +168,10 @@ public class MenuTests : Play
 		Tap("MissionCTL.Skip", 2);
 		Tap("MissionCTL.Skip", 3);
 		Assert.Equal(800, Coins);
+		// A failed video leaves no reward behind for the gift's video.
+		UnityEngine.Advertisements.Advertisement.nextResult = UnityEngine.Advertisements.ShowResult.Failed;
+		Tap("MainMenu.CallEarCoin");
+		Tap("MainMenu.ShowVideo");
 		Tap("MainMenu.Mission");
 		Wait(1.1f);
 		Assert.True(Open("OpenGif"));
