@@ -35,9 +35,11 @@ public class Boost : MonoBehaviour {
     }
 
     IEnumerator Tutorial3(){
-		// Grants 300 coins each time the tutorial starts, so reopening before it finishes grants
-		// again.
-		Data.AddValue("coin", 300);
+		// Grants 300 coins the first time the tutorial starts; reopening it grants nothing again.
+		if(!PlayerPrefs.HasKey("tutorial4coin")){
+			Data.AddValue("coin", 300);
+			PlayerPrefs.SetInt("tutorial4coin", 1);
+		}
         yield return new WaitForSeconds(0.5f);
 
         paneltutorial.SetActive(true);

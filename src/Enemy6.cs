@@ -71,8 +71,8 @@ public class Enemy6 : MonoBehaviour {
 	}
 	public void Die(){
 		die = true;
-		_animation.state.SetAnimation(1, attackAM.name, false);
-		_animation.timeScale = attackAM.speed;
+		_animation.state.SetAnimation(1, dieAM.name, false);
+		_animation.timeScale = dieAM.speed;
 		Destroy (gameObject, 1);
 	}
 	public void EndAttack(){

@@ -150,9 +150,13 @@ public class MainMenu : MonoBehaviour
     /// </summary>
     IEnumerator Tutorial()
     {
-        // The coins are added when the coroutine starts. If the app quits before "tutorial2" is
-        // saved, the next launch adds them again.
-        Data.AddValue("coin", 1200);
+        // The coins are added when the coroutine first starts. If the app quits before "tutorial2"
+        // is saved, the next launch runs the tutorial again but does not add them again.
+        if (!PlayerPrefs.HasKey("tutorial2coin"))
+        {
+            Data.AddValue("coin", 1200);
+            PlayerPrefs.SetInt("tutorial2coin", 1);
+        }
         yield return new WaitForSeconds(0.5f);
         while (dailyBonus_obj.activeSelf)
         {
@@ -195,7 +199,11 @@ public class MainMenu : MonoBehaviour
     /// </summary>
     IEnumerator Tutorial2()
     {
-        Data.AddValue("coin", 500);
+        if (!PlayerPrefs.HasKey("tutorial3coin"))
+        {
+            Data.AddValue("coin", 500);
+            PlayerPrefs.SetInt("tutorial3coin", 1);
+        }
         yield return new WaitForSeconds(0.5f);
         while (dailyBonus_obj.activeSelf)
         {

@@ -31,6 +31,7 @@ public class ShareFB : MonoBehaviour {
 		screenTexture.Apply();
 		
 		byte[] dataToSave = screenTexture.EncodeToPNG();
+		Destroy(screenTexture);
 		
 		// The name has one-second resolution, so two shares within the same second write to the
 		// same file.
@@ -49,7 +50,7 @@ public class ShareFB : MonoBehaviour {
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "Dead Slash");
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "SUBJECT");
-			intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+			intentObject.Call<AndroidJavaObject>("setType", "image/png");
 			
 			
 			AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");

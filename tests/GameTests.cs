@@ -398,7 +398,7 @@ public class GameTests : Play
 		string png = Directory.GetFiles(Application.persistentDataPath, "*.png").Single();
 		Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(png).Take(4).ToArray());
 		Assert.Contains("startActivity android.content.Intent [setAction(android.content.Intent.ACTION_SEND); putExtra(android.content.Intent.EXTRA_STREAM, android.net.Uri.parse(file://" + png + "))", log.ToString());
-		Assert.Contains("setType(image/jpeg)", log.ToString());
+		Assert.Contains("setType(image/png)", log.ToString());
 		Assert.Equal(coins + 100, Coins);
 		Assert.Contains("GameOver/Share: button (off)", Show());
 	}
