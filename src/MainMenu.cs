@@ -69,9 +69,10 @@ public class MainMenu : MonoBehaviour
             {             
                 // "getDay" is saved in the round-trip format, which reads the same in every culture;
                 // a time saved in the culture's own format before that is read as it was.
+                string saved = PlayerPrefs.GetString("getDay");
                 System.DateTime day;
-                if (!System.DateTime.TryParseExact(PlayerPrefs.GetString("getDay"), "o", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.RoundtripKind, out day))
-                    day = System.DateTime.Parse(PlayerPrefs.GetString("getDay"));
+                if (!System.DateTime.TryParseExact(saved, "o", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.RoundtripKind, out day))
+                    day = System.DateTime.Parse(saved);
                 checkday = currentTime.Subtract(day);
                 Debug.Log("get daily bonus time:" + checkday.TotalHours + " h");
                 // Hours since the last claim, e.g. claimed at 09:00 yesterday and now 10:00 gives

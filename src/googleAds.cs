@@ -48,14 +48,10 @@ public class googleAds : MonoBehaviour
             Debug.Log("Call inter ads");
 			if (interstitial.IsLoaded()) {
 				interstitial.Show ();
-				// An interstitial is shown only once, so the next one starts loading right away.
-				CreateInter ();
 			}
-			else
-			{
-				// A request that failed to load is made again, for the next call to show.
-				CreateInter ();
-			}
+			// An interstitial is shown only once, and a request that failed to load is made again,
+			// so the next one starts loading right away.
+			CreateInter ();
         }
 	}
 	
