@@ -48,8 +48,7 @@ public class Challenge : MonoBehaviour
         // word length would make Substring throw.
         str1 = text.Substring(0, number);
         str2 = text.Substring(number, text.Length - number);
-        string str = "<color=#ffaa00ff>" + str1 + "</color>" + str2;
-        return str;
+        return "<color=#ffaa00ff>" + str1 + "</color>" + str2;
 
     }
 

@@ -22,7 +22,7 @@ public class Enemy6Collider : MonoBehaviour {
 		if (coll.gameObject.tag == "Platform") {
 			if(transform.position.x <= MainCamera.position.x && first){
 				first = false;
-				GameObject go = (GameObject)Instantiate (effChain, transform.position + Vector3.up * 0.5f, Quaternion.identity);
+				Instantiate (effChain, transform.position + Vector3.up * 0.5f, Quaternion.identity);
 				ene6class.EndAttack ();
 			}
 		}
@@ -31,7 +31,7 @@ public class Enemy6Collider : MonoBehaviour {
 
 		// A player attack spawns the hit effect and removes only this hazard object.
 		if (coll.tag == "PlayerAttack") {
-			GameObject go = (GameObject)Instantiate(effCH, transform.position+Vector3.up*0.5f ,Quaternion.identity);
+			Instantiate(effCH, transform.position+Vector3.up*0.5f ,Quaternion.identity);
 			Destroy(gameObject);
 		}
 	}

@@ -59,19 +59,16 @@ public static class ExtensionMethods
 	}
 	public static int TimeStarmission(){
 		// Rounds down to the current 12-hour block: at 13:30 TimeOfDay is 48600 s, giving 43200.
-		int value = (DateTime.Now.DayOfYear * 86400) + (int)(DateTime.Now.TimeOfDay.TotalSeconds / 43200) * 43200;
-		return value;
+		return (DateTime.Now.DayOfYear * 86400) + (int)(DateTime.Now.TimeOfDay.TotalSeconds / 43200) * 43200;
 	}
 	public static int TimeCurrent(){
-		int value = (DateTime.Now.DayOfYear * 86400) + (int)(DateTime.Now.TimeOfDay.TotalSeconds);
-		return value;
+		return (DateTime.Now.DayOfYear * 86400) + (int)(DateTime.Now.TimeOfDay.TotalSeconds);
 	}
 
 	/// <summary>
 	/// 3725 seconds gives "01:02:05".
 	/// </summary>
 	public static string  Tostring(this int time){
-		string result=(time/3600).ToString("D2") + ":" + (time % 3600/60).ToString("D2") + ":" + (time % 60).ToString("D2");
-		return result;
+		return (time/3600).ToString("D2") + ":" + (time % 3600/60).ToString("D2") + ":" + (time % 60).ToString("D2");
 	}
 }

@@ -227,7 +227,7 @@ public class GameController : MonoBehaviour
 				// The fill bar shows remaining combo time as a fraction of the hero's full combo
 				// duration.
 				combo.transform.GetChild(0).GetComponent<Text>().text = "X" + multiscore.ToString();
-				combo.transform.GetChild(2).GetComponent<Image>().fillAmount = timeCombo / (float)Player.hero.GetValueCombo();
+				combo.transform.GetChild(2).GetComponent<Image>().fillAmount = timeCombo / Player.hero.GetValueCombo();
 			}else {
 				// When the combo timer runs out the multiplier drops back to 1.
 				multiscore = 1;
@@ -422,7 +422,7 @@ public class GameController : MonoBehaviour
 	}
 
 	GameObject CreateNewEnemy(GameObject obj) {
-		GameObject go = Instantiate(obj) as GameObject;
+		GameObject go = Instantiate(obj);
 		go.name = obj.name;
 		// Copies of enemy[7] stay active on creation, unlike all other pooled objects.
 		if(obj!=enemy[7])
@@ -470,7 +470,7 @@ public class GameController : MonoBehaviour
 	}
 
 	GameObject CreateNewEff(GameObject eff) {
-		GameObject go = Instantiate(eff) as GameObject;
+		GameObject go = Instantiate(eff);
 		go.name = eff.name;
 		go.SetActive(false);
 		poolEffs.Add(go);

@@ -75,8 +75,7 @@ public class MissionCTL : MonoBehaviour {
 			// restarts.
 			int index = PlayerPrefs.GetInt("index"+n);
 			int count = PlayerPrefs.GetInt("count"+n);
-			Mission _mission = new Mission();
-			_mission = mission[index];
+			Mission _mission = mission[index];
 			_mission.count = count;
 			return _mission;
 		}

@@ -313,7 +313,7 @@ public class UIControler : MonoBehaviour {
 	}
 	public void CoinEff(int value,Vector3 pos)
 	{
-		GameObject clone = Instantiate(eff_coin) as GameObject;
+		GameObject clone = Instantiate(eff_coin);
 		clone.transform.parent = transform;
 		clone.transform.localScale = new Vector3(1, 1, 1);
 

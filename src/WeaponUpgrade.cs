@@ -209,8 +209,7 @@ public class WeaponUpgrade : MonoBehaviour {
 
 		if(menu.coin>=w.priceUnlock)
 		{
-			Vector3 tmp = new Vector3();
-			tmp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			Vector3 tmp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			tmp.z = 0;
 
 			// Unlock takes coins from saved data without updating menu.coin, unlike the upgrades
@@ -235,8 +234,7 @@ public class WeaponUpgrade : MonoBehaviour {
 		if(menu.coin>=w.GetPriceRange())
 		{
 			FindObjectOfType<MainMenu>().PostEvent("upgrade weapon", "upgrade range", w.name, 1);
-			Vector3 tmp = new Vector3();
-			tmp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			Vector3 tmp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			tmp.z = 0;
 			// The price is read before the upgrade so the charged amount and the effect amount
 			// match the old level.
@@ -258,8 +256,7 @@ public class WeaponUpgrade : MonoBehaviour {
 		if(menu.coin>=w.GetPriceFlipSize())
 		{
 			FindObjectOfType<MainMenu>().PostEvent("upgrade weapon", "upgrade flipsize", w.name, 1);
-			Vector3 tmp = new Vector3();
-			tmp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			Vector3 tmp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			tmp.z = 0;
 			menu.coin=menu.coin-w.GetPriceFlipSize();
 			Data.SetValue("coin",menu.coin);
@@ -280,8 +277,7 @@ public class WeaponUpgrade : MonoBehaviour {
 		if(menu.coin>=w.GetPriceReload())
 		{
 			FindObjectOfType<MainMenu>().PostEvent("upgrade weapon", "upgrade reload", w.name, 1);
-			Vector3 tmp = new Vector3();
-			tmp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			Vector3 tmp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			tmp.z = 0;
 			menu.coin=menu.coin-w.GetPriceReload();
 			Data.SetValue("coin",menu.coin);
