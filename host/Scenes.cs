@@ -321,7 +321,7 @@ namespace Start
 			camera.gameObject.AddComponent<MainCamera>();
 			Add<VideoAds>("VideoAds");
 			GoogleAnalyticsV4 analytics = Add<GoogleAnalyticsV4>("GAv4");
-			game.l = Add<LightColor>("Light");
+			game.lightColor = Add<LightColor>("Light");
 			game.bg = new[] { Obj("Background1"), Obj("Background2", null, false) };
 			foreach (GameObject bg in game.bg)
 			{
@@ -400,7 +400,7 @@ namespace Start
 			ui.turnOffSound = Obj("SoundOff", ui.panelPauseGame);
 			ui.turnOnMusic = Obj("MusicOn", ui.panelPauseGame);
 			ui.turnOffMusic = Obj("MusicOff", ui.panelPauseGame);
-			game.m = MissionPanel(ui.panelPauseGame, true);
+			game.mission = MissionPanel(ui.panelPauseGame, true);
 			game.challenge = ChallengePanel(ui.panelPauseGame, true);
 
 			GameOver over = Add<GameOver>("GameOver", canvas, false);

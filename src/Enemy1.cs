@@ -84,8 +84,8 @@ public class Enemy1 : MonoBehaviour
     {
         // The ray starts 1.5 units up and looks left on layer 8 only; red enemies reach 0.25
         // further.
-        RaycastHit2D a = Physics2D.Raycast(transform.position + Vector3.up * 1.5f, Vector3.left, findrange + (redEnemy ? 0.25f : 0), 1 << 8);
-        if (a)
+        RaycastHit2D hit = Physics2D.Raycast(transform.position + Vector3.up * 1.5f, Vector3.left, findrange + (redEnemy ? 0.25f : 0), 1 << 8);
+        if (hit)
         {
             Attack();
         }

@@ -1,14 +1,14 @@
 using UnityEngine;
 using Spine;
 /// <summary>
-/// Rocket enemy: flies in, aims at the player for 2 s with a marker, fires, then leaves. n holds
-/// the phase 0, 1 or 2.
+/// Rocket enemy: flies in (phase 0), aims at the player for 2 s with a marker (1), fires, then
+/// leaves (2).
 /// </summary>
 public class Enemy3 : MonoBehaviour
 {
     public float speed = 2;
     public GameObject rocket;
-    int n;
+    int phase;
     float starTime;
     void OnEnable()
     {
@@ -16,7 +16,7 @@ public class Enemy3 : MonoBehaviour
     }
     void OnDisable()
     {
-        n = 0;
+        phase = 0;
     }
     void Update()
     {
@@ -28,26 +28,26 @@ public class Enemy3 : MonoBehaviour
         {
             gameObject.SetActive(false);
         }
-        if (n == 0)
+        if (phase == 0)
         {
             // Subtracting the game speed gives its speed relative to the scrolling world.
             transform.Translate(Vector3.left * Time.deltaTime * (speed - GameController.instance.speed));
             // It stops 6 units ahead of the camera and shows the aim marker.
             if (transform.position.x <= MainCamera.position.x + 6)
             {
-                n = 1;
+                phase = 1;
                 transform.GetChild(0).gameObject.SetActive(true);
                 starTime = Time.time;
             }
         }
-        else if (n == 1)
+        else if (phase == 1)
         {
             transform.GetChild(0).transform.position = Player.instance.transform.position + Vector3.up * 1.5f + Vector3.right * 0.5f;
             // Moving at game speed keeps its place on screen while it aims.
             transform.Translate(Vector3.right * Time.deltaTime * GameController.instance.speed);
             if (Time.time - starTime >= 2)
             {
-                    n = 2;
+                    phase = 2;
                     Vector3 direction = (Player.instance.transform.position - transform.position);
                     // Turns the rocket's up axis toward the player.
                     Quaternion rot = Quaternion.LookRotation(Vector3.forward, direction);
@@ -57,7 +57,7 @@ public class Enemy3 : MonoBehaviour
                 
             }
         }
-        else if(n==2)
+        else if(phase==2)
         {
             // Leaves to the right and is pooled once 10 units ahead of the camera.
             transform.Translate(Vector3.right * Time.deltaTime * (speed + GameController.instance.speed));

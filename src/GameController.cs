@@ -10,7 +10,7 @@ public class GameController : MonoBehaviour
 	public static GameController instance = null;
 	public GameObject[] listEff;
 	public GameObject[] bg;
-	public MissionCTL m;
+	public MissionCTL mission;
 	public UIControler ui;
 	public Challenge challenge;
 	public GameOver gameover;
@@ -80,18 +80,18 @@ public class GameController : MonoBehaviour
 
 	public bool tutorialSwitchWeapon = false;
 	float timescaleLevel = 0;
-	float speed1;
+	float lastSpeed;
 	int revive = 0;
 
 	int countEnemyKill = 0;
 
-	public LightColor l;
+	public LightColor lightColor;
 	void SaveMission() {
 		MissionCTL.Current.SaveMission ();
 	}
 	void Awake() {
 		instance = this;
-		m.Load ();
+		mission.Load ();
 		InvokeRepeating("SaveMission",5,5);
 	}
 
@@ -255,7 +255,7 @@ public class GameController : MonoBehaviour
 		// Keeps the last nonzero speed so ReSume can restore it; a second Die while already
 		// stopped does not overwrite it with 0.
 		if(speed != 0)
-			speed1 = speed;
+			lastSpeed = speed;
 		StartCoroutine(DieAM());
 
 	}
@@ -290,7 +290,7 @@ public class GameController : MonoBehaviour
 		}
 		if(isboss)
 			boss[(level - 1) % 4].SetActive(true);
-		speed = speed1;
+		speed = lastSpeed;
 	}
 
 	IEnumerator Level() {

@@ -528,9 +528,9 @@ public class MainMenu : MonoBehaviour
         panelOpenGif.SetActive(false);
     }
     //Event 
-    public void PostEvent(string type, string actition, string label, long valueNum)
+    public void PostEvent(string type, string action, string label, long valueNum)
     {
-        googleAnaly.LogEvent(type, actition, label, valueNum);
+        googleAnaly.LogEvent(type, action, label, valueNum);
     }
     #region tutorial  
     public void UpgradeHealth()

@@ -451,9 +451,9 @@ public class UIControler : MonoBehaviour {
 
 
 
-	public void PostEvent(string type, string actition, string label, long valueNum)
+	public void PostEvent(string type, string action, string label, long valueNum)
 	{
-		googleAnaly.LogEvent(type, actition, label, valueNum);
+		googleAnaly.LogEvent(type, action, label, valueNum);
 
 	}
 

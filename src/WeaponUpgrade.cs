@@ -209,13 +209,13 @@ public class WeaponUpgrade : MonoBehaviour {
 
 		if(menu.coin>=w.priceUnlock)
 		{
-			Vector3 tmp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			tmp.z = 0;
+			Vector3 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			mousePosition.z = 0;
 
 			// Unlock takes coins from saved data without updating menu.coin, unlike the upgrades
 			// below.
 			Data.AddValue("coin",-w.priceUnlock);
-			FindObjectOfType<MainMenu>().CoinEff(-w.priceUnlock, tmp);
+			FindObjectOfType<MainMenu>().CoinEff(-w.priceUnlock, mousePosition);
 			w.Unlock();
 			LoadData(w);
 
@@ -234,13 +234,13 @@ public class WeaponUpgrade : MonoBehaviour {
 		if(menu.coin>=w.GetPriceRange())
 		{
 			FindObjectOfType<MainMenu>().PostEvent("upgrade weapon", "upgrade range", w.name, 1);
-			Vector3 tmp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			tmp.z = 0;
+			Vector3 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			mousePosition.z = 0;
 			// The price is read before the upgrade so the charged amount and the effect amount
 			// match the old level.
 			menu.coin=menu.coin-w.GetPriceRange();
 			Data.SetValue("coin",menu.coin);
-			FindObjectOfType<MainMenu>().CoinEff(-w.GetPriceRange(), tmp);
+			FindObjectOfType<MainMenu>().CoinEff(-w.GetPriceRange(), mousePosition);
 			w.UpgradeRange();
 			LoadData(w);
 		}
@@ -256,11 +256,11 @@ public class WeaponUpgrade : MonoBehaviour {
 		if(menu.coin>=w.GetPriceFlipSize())
 		{
 			FindObjectOfType<MainMenu>().PostEvent("upgrade weapon", "upgrade flipsize", w.name, 1);
-			Vector3 tmp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			tmp.z = 0;
+			Vector3 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			mousePosition.z = 0;
 			menu.coin=menu.coin-w.GetPriceFlipSize();
 			Data.SetValue("coin",menu.coin);
-			FindObjectOfType<MainMenu>().CoinEff(-w.GetPriceFlipSize(), tmp);
+			FindObjectOfType<MainMenu>().CoinEff(-w.GetPriceFlipSize(), mousePosition);
 			w.UpgradeFlipSize();
 			LoadData(w);
 		}
@@ -277,11 +277,11 @@ public class WeaponUpgrade : MonoBehaviour {
 		if(menu.coin>=w.GetPriceReload())
 		{
 			FindObjectOfType<MainMenu>().PostEvent("upgrade weapon", "upgrade reload", w.name, 1);
-			Vector3 tmp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			tmp.z = 0;
+			Vector3 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			mousePosition.z = 0;
 			menu.coin=menu.coin-w.GetPriceReload();
 			Data.SetValue("coin",menu.coin);
-			FindObjectOfType<MainMenu>().CoinEff(-w.GetPriceReload(), tmp);
+			FindObjectOfType<MainMenu>().CoinEff(-w.GetPriceReload(), mousePosition);
 			w.UpgradeReload();
 			LoadData(w);
 		}
