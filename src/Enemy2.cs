@@ -16,11 +16,11 @@ public class Enemy2 : MonoBehaviour
         find = true;
         die = false;
         // Puts the bullet back on the bone and stops it so the pooled enemy can fire again.
-        GameObject a = transform.GetChild(0).gameObject;
-        a.GetComponent<BoneFollower>().enabled = true;
-        a.GetComponent<BoxCollider2D>().enabled = false;
-        a.GetComponent<Bullet>().enabled = false;
-        a.SetActive(false);
+        GameObject shot = transform.GetChild(0).gameObject;
+        shot.GetComponent<BoneFollower>().enabled = true;
+        shot.GetComponent<BoxCollider2D>().enabled = false;
+        shot.GetComponent<Bullet>().enabled = false;
+        shot.SetActive(false);
         // Cancels a pending shot so it cannot fire after reuse.
         CancelInvoke("Attack2");
 
@@ -69,10 +69,10 @@ public class Enemy2 : MonoBehaviour
     }
     void Attack2()
     {
-        GameObject a = transform.GetChild(0).gameObject;
-        a.GetComponent<BoneFollower>().enabled = false;
-        a.GetComponent<BoxCollider2D>().enabled = true;
-        a.GetComponent<Bullet>().enabled = true;
+        GameObject shot = transform.GetChild(0).gameObject;
+        shot.GetComponent<BoneFollower>().enabled = false;
+        shot.GetComponent<BoxCollider2D>().enabled = true;
+        shot.GetComponent<Bullet>().enabled = true;
     }
     public void Die()
     {
