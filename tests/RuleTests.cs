@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the jobs rest on, with the branches the job tests do not take.</summary>
+/// <summary>The rules the game rests on, with the branches the play tests do not take.</summary>
 public class RuleTests : Play
 {
 	[Fact]
